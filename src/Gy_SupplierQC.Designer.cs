@@ -1,0 +1,88 @@
+namespace ZENLEREX.Client.Cg
+{
+	/// <summary>
+	/// Gy_SupplierQC 的摘要说明。
+	/// </summary>
+	public class Gy_SupplierQC : ZENLEREX.Win.Frm.FrmQueryConditionInput
+	{
+		/// <summary>
+		/// 必需的设计器变量。
+		/// </summary>
+		private System.ComponentModel.Container components = null;
+
+		public Gy_SupplierQC()
+		{
+			//
+			// Windows 窗体设计器支持所必需的
+			//
+			InitializeComponent();
+		}
+
+		/// <summary>
+		/// 清理所有正在使用的资源。
+		/// </summary>
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				if (components != null) 
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
+		}
+
+		#region Windows 窗体设计器生成的代码
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.SuspendLayout();
+			// 
+			// OkButton
+			// 
+			this.OkButton.Visible = true;
+			this.OkButton.Click += new System.EventHandler(this.OkButton_Click);
+			// 
+			// DefaultButton
+			// 
+			this.DefaultButton.Visible = true;
+			this.DefaultButton.Click += new System.EventHandler(this.DefaultButton_Click);
+			// 
+			// Gy_SupplierQC
+			// 
+			this.AutoScaleBaseSize = new System.Drawing.Size(6, 14);
+			this.ClientSize = new System.Drawing.Size(346, 229);
+			this.Controls.AddRange(new System.Windows.Forms.Control[] {
+																		  this.OkButton,
+																		  this.DefaultButton});
+			this.InputControlsStylesCode = "Gy_SupplierQC";
+			this.Name = "Gy_SupplierQueryCondition";
+			this.ResumeLayout(false);
+
+        }
+		#endregion
+
+		/// <summary>
+		/// 默认按钮事件
+		/// </summary>
+		private void DefaultButton_Click(object sender, System.EventArgs e)
+		{
+			this.InputControlResume();
+		}
+
+		/// <summary>
+		/// 确定按钮事件
+		/// </summary>
+		private void OkButton_Click(object sender, System.EventArgs e)
+		{
+			if ( this.CreateQueryConditionString() == true )
+			{
+				this.Close();
+			}
+		}
+	}
+}
