@@ -397,7 +397,7 @@ namespace ZENLEREX.Client.Cg
             dataTable.Rows.Add(dataRow);
             dataSet.Tables.Add(dataTable);
             System.Data.DataSet dataSetT = new System.Data.DataSet();
-            if (ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(dataSet, ref dataSetT))
+            if (ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(dataSet, out dataSetT))
                 this.gridInputAddRow.GridDataSource = dataSetT.Tables["BaseSetDataTable"];
             else
                 ZENLEREX.Win.Common.MessageWindow.Show(dataSetT.Tables["Exception"].Rows[0]["Message"].ToString().Trim(),
@@ -448,16 +448,15 @@ namespace ZENLEREX.Client.Cg
         #region 打印预览
         private void PrintViewButtonOperation()
         {
-            // Printing works on the control found by the name "gridInputFixedRow", not on
-            // gridInputAddRow directly.
-            System.Windows.Forms.Control contolPrint = ZENLEREX.Win.Common.CommonFunction.FindControl(this, "gridInputFixedRow");
+            // Printing works on the control found by the name "gridInputAddRow".
+            System.Windows.Forms.Control contolPrint = ZENLEREX.Win.Common.CommonFunction.FindControl(this, "gridInputAddRow");
             base.PrintViewOperation(InputControlsStylesCode, contolPrint);
         }
         #endregion
         #region 打印
         private void PrintButtonOperation()
         {
-            System.Windows.Forms.Control contolPrint = ZENLEREX.Win.Common.CommonFunction.FindControl(this, "gridInputFixedRow");
+            System.Windows.Forms.Control contolPrint = ZENLEREX.Win.Common.CommonFunction.FindControl(this, "gridInputAddRow");
             base.PrintOperation(InputControlsStylesCode, contolPrint);
         }
         #endregion
@@ -501,11 +500,12 @@ namespace ZENLEREX.Client.Cg
         {
             if (this.gridInputAddRow[CurrentRow, OperationColumnID] == null)   //增加
             {
+                this.gridInputAddRow[CurrentRow, QueryConditionCode] = QueryConditionCodeText;
                 ZENLEREX.Win.Common.AccessDataSet sqlDataSet = new ZENLEREX.Win.Common.AccessDataSet();
                 System.Data.DataSet dataSet = sqlDataSet.CreatInDataSet(ServerInsertOperationObjectCode);
                 dataSet.Tables.Add(this.gridInputAddRow.GetGridRowData(CurrentRow));
                 System.Data.DataSet dataSetT = new System.Data.DataSet();
-                if (ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(dataSet, ref dataSetT))
+                if (ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(dataSet, out dataSetT))
                 {
                     this.gridInputAddRow[CurrentRow, OperationColumnID] = dataSetT.Tables["CurrentID"].Rows[0]["Value"].ToString();
                     return true;
@@ -527,7 +527,7 @@ namespace ZENLEREX.Client.Cg
                 System.Data.DataSet dataSet = sqlDataSet.CreatInDataSet(ServerUpdateOperationObjectCode);
                 dataSet.Tables.Add(this.gridInputAddRow.GetGridRowData(CurrentRow));
                 System.Data.DataSet dataSetT = new System.Data.DataSet();
-                if (ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(dataSet, ref dataSetT))
+                if (ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(dataSet, out dataSetT))
                     return true;
                 else
                 {
@@ -570,7 +570,7 @@ namespace ZENLEREX.Client.Cg
                 dataTable.Rows.Add(dataRow);
                 dataSet.Tables.Add(dataTable);
                 System.Data.DataSet dataSetT = new System.Data.DataSet();
-                if (ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(dataSet, ref dataSetT))
+                if (ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(dataSet, out dataSetT))
                     this.gridInputAddRow.DelRow(this.gridInputAddRow.Row);
                 else
                     ZENLEREX.Win.Common.MessageWindow.Show(dataSetT.Tables["Exception"].Rows[0]["Message"].ToString().Trim(),

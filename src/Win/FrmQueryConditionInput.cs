@@ -1,0 +1,78 @@
+using System.Data;
+using System.Windows.Forms;
+
+namespace ZENLEREX.Win.Frm
+{
+	/// <summary>
+	/// 查询条件录入窗体：按外观编码生成条件录入控件，确定时生成查询条件
+	/// </summary>
+	public class FrmQueryConditionInput : FrmBaseInput
+	{
+		public Button OkButton = new Button();
+		public Button DefaultButton = new Button();
+
+		public FrmQueryConditionInput()
+		{
+			OkButton.Name = "OkButton";
+			OkButton.Text = "确定";
+			OkButton.Visible = false;
+			DefaultButton.Name = "DefaultButton";
+			DefaultButton.Text = "默认";
+			DefaultButton.Visible = false;
+			FormBorderStyle = FormBorderStyle.FixedDialog;
+			StartPosition = FormStartPosition.CenterParent;
+			Text = "查询条件";
+		}
+
+		public string InputControlsStylesCode { get; set; }
+		/// <summary>
+		/// 查询条件(Name/Value)，确定之前为null
+		/// </summary>
+		public DataTable QueryCondition { get; private set; }
+		/// <summary>
+		/// 查询条件的文字说明
+		/// </summary>
+		public string TitleCondition { get; private set; }
+
+		protected override void OnLoad(System.EventArgs e)
+		{
+			CommonlyInputInitialize(InputControlsStylesCode, 0);
+			OkButton.Location = new System.Drawing.Point(ClientSize.Width - 180, InputBottom + 12);
+			DefaultButton.Location = new System.Drawing.Point(ClientSize.Width - 90, InputBottom + 12);
+			base.OnLoad(e);
+		}
+
+		/// <summary>
+		/// 清空录入控件
+		/// </summary>
+		public void InputControlResume()
+		{
+			foreach (DataRow style in StylesData.Rows)
+			{
+				Control control = FindControl(style["ColumnName"].ToString());
+				if (control != null) control.Text = "";
+			}
+		}
+
+		/// <summary>
+		/// 由已录入的条件生成查询条件和它的文字说明
+		/// </summary>
+		public bool CreateQueryConditionString()
+		{
+			DataTable condition = new DataTable("QueryCondition");
+			condition.Columns.Add("Name");
+			condition.Columns.Add("Value");
+			string title = "";
+			foreach (DataRow style in StylesData.Rows)
+			{
+				Control control = FindControl(style["ColumnName"].ToString());
+				if (control == null || control.Text.Trim() == "") continue;
+				condition.Rows.Add(control.Name, control.Text.Trim());
+				title += style["Caption"].ToString() + "：" + control.Text.Trim() + "  ";
+			}
+			QueryCondition = condition;
+			TitleCondition = title.Trim();
+			return true;
+		}
+	}
+}
