@@ -122,7 +122,7 @@ namespace ZENLEREX.Win.UserControl
 		public void DelRow(int Row)
 		{
 			DataGridViewRow row = ((DataGridView)this).Rows[Row - 1];
-			if (row.IsNewRow == false) ((DataGridView)this).Rows.Remove(row);
+			if (row.IsNewRow == false) ((DataRowView)row.DataBoundItem).Delete();
 		}
 
 		public class ColmnCollection
