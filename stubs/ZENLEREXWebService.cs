@@ -55,6 +55,7 @@ namespace ZENLEREX.Win.Common
                     case "QueryOne":
                         DataTable found = table.Clone();
                         found.TableName = "BaseSetDataTable";
+                        found.Constraints.Clear();
                         foreach (DataRow row in table.Select())
                             if (Matches(row, request.Tables["QueryCondition"])) found.ImportRow(row);
                         response.Tables.Add(found);

@@ -213,7 +213,7 @@ namespace Tests
 				name = TextOf(screen, "SupplierName");
 				codeEnabled = ZENLEREX.Win.Common.CommonFunction.FindControl(screen, "SupplierCode").Enabled;
 				ZENLEREX.Win.UserControl.GridInput grid = (ZENLEREX.Win.UserControl.GridInput)ZENLEREX.Win.Common.CommonFunction.FindControl(screen, "gridInputAddRow");
-				rows = grid.GridDataSource.Rows.Count;
+				rows = grid.GridDataSource.Select("MaterialCode IS NOT NULL").Length;
 				Assert.Equal("M02", grid[1, "MaterialCode"]);
 			});
 

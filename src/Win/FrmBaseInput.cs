@@ -134,6 +134,7 @@ namespace ZENLEREX.Win.Frm
 		{
 			printGrid = (DataGridView)PrintControl;
 			printDocument.DocumentName = StylesCode;
+			printDocument.PrintController = new StandardPrintController();
 			printDocument.Print();
 		}
 

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace ZENLEREX.Win.UserControl
 {
 	/// <summary>
-	/// 录入网格：绑定GridDataSource的表，在最后一行下面输入即新增一行；离开已修改的行时引发RowEditChange。
+	/// 录入网格：绑定GridDataSource的表，在最后的空行中输入即新增一行；离开已修改的行时引发RowEditChange。
 	/// 列标题取自StylesData，没有外观行的列不显示。
 	/// </summary>
 	public class GridInput : C1.Win.C1FlexGrid.C1FlexGrid
@@ -27,28 +27,42 @@ namespace ZENLEREX.Win.UserControl
 		/// </summary>
 		public event RowChangeEventHandler RowEditChange;
 
-		private bool rowEdited;
+		private int editedRow = -1;
+		private DataRow blankRow;
 		private DataTable gridDataSource;
 		private ColmnCollection colmns;
 
 		public GridInput()
 		{
-			AllowUserToAddRows = true;
-			CellValueChanged += delegate(object sender, DataGridViewCellEventArgs e) { rowEdited = true; };
-			RowValidating += delegate(object sender, DataGridViewCellCancelEventArgs e)
+			CellValueChanged += delegate(object sender, DataGridViewCellEventArgs e)
 			{
-				if (rowEdited == false || RowEditChange == null) return;
-				RowChangeEventArgs args = new RowChangeEventArgs(e.RowIndex + 1);
+				editedRow = e.RowIndex;
+				if (blankRow != null && ((DataRowView)((DataGridView)this).Rows[e.RowIndex].DataBoundItem).Row == blankRow)
+					blankRow = gridDataSource.Rows.Add();
+			};
+			CurrentCellChanged += delegate
+			{
+				int row = editedRow;
+				if (row < 0 || CurrentCell != null && CurrentCell.RowIndex == row || RowEditChange == null) return;
+				editedRow = -1;
+				RowChangeEventArgs args = new RowChangeEventArgs(row + 1);
 				RowEditChange(this, args);
-				e.Cancel = args.Cancel;
-				rowEdited = args.Cancel;
+				editedRow = -1;
+				if (args.Cancel == false) return;
+				Row = row + 1;
+				editedRow = row;
 			};
 		}
 
+		/// <summary>
+		/// 可编辑时表的最后总有一个空行，在其中输入即新增一行
+		/// </summary>
 		protected override void OnReadOnlyChanged(System.EventArgs e)
 		{
-			AllowUserToAddRows = !ReadOnly;
 			base.OnReadOnlyChanged(e);
+			if (ReadOnly && blankRow != null)
+				blankRow.Delete();
+			blankRow = ReadOnly || gridDataSource == null ? null : gridDataSource.Rows.Add();
 		}
 
 		public bool CopyOperation { get; set; }
@@ -87,6 +101,7 @@ namespace ZENLEREX.Win.UserControl
 			set
 			{
 				gridDataSource = value;
+				blankRow = ReadOnly || value == null ? null : value.Rows.Add();
 				DataSource = value;
 				foreach (DataGridViewColumn column in Columns)
 				{
@@ -94,7 +109,7 @@ namespace ZENLEREX.Win.UserControl
 					column.Visible = styles.Length > 0;
 					if (styles.Length > 0) column.HeaderText = styles[0]["Caption"].ToString();
 				}
-				rowEdited = false;
+				editedRow = -1;
 			}
 		}
 
@@ -121,8 +136,10 @@ namespace ZENLEREX.Win.UserControl
 		/// </summary>
 		public void DelRow(int Row)
 		{
-			DataGridViewRow row = ((DataGridView)this).Rows[Row - 1];
-			if (row.IsNewRow == false) ((DataRowView)row.DataBoundItem).Delete();
+			DataRowView row = (DataRowView)((DataGridView)this).Rows[Row - 1].DataBoundItem;
+			if (row.Row == blankRow) return;
+			editedRow = -1;
+			row.Delete();
 		}
 
 		public class ColmnCollection
