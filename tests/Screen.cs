@@ -26,7 +26,7 @@ namespace Tests
 
 		protected Screen()
 		{
-			System.IO.File.Copy("TestData.xml", dataFile, true);
+			System.IO.File.Copy(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TestData.xml"), dataFile, true);
 			StaticVariable.sZENLEREXWebService = new ZENLEREXWebService(dataFile);
 			Assert.True(ZENLEREX.Client.Cg.Program.SignIn("admin"));
 			timer.Tick += delegate

@@ -123,7 +123,7 @@ namespace Tests
 			Assert.Equal(new[] { "保存完毕！" }, Messages);
 			Assert.Equal("南方钢铁", list.gridQuery1[2, "SupplierName"]);
 			Assert.Equal("admin", Run("Gy_Supplier_QueryOne", "SupplierCode", "S02")["Modifier"]);
-			Assert.Single(Application.OpenForms.Cast<Form>().Where(form => form.Visible));
+			Assert.Single(Application.OpenForms.Cast<Form>(), form => form.Visible);
 		}
 		[Fact]
 		public void BrowseShowsTheSupplierAndNothingCanBeSaved()
