@@ -42,6 +42,13 @@ namespace C1.Win.C1FlexGrid
 
         public event RowColEventHandler BeforeEdit;
 
+        /// <summary>The view's check box cell toggles even where BeforeEdit cancels its edit, so the edit begins here first.</summary>
+        protected override void OnCellContentClick(System.Windows.Forms.DataGridViewCellEventArgs e)
+        {
+            if (base[e.ColumnIndex, e.RowIndex] is System.Windows.Forms.DataGridViewCheckBoxCell && !IsCurrentCellInEditMode && !BeginEdit(false)) return;
+            base.OnCellContentClick(e);
+        }
+
         public new RowCollection Rows { get; private set; }
         public ColumnCollection Cols { get; private set; }
         public AllowMergingEnum AllowMerging { get; set; }

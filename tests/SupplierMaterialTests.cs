@@ -20,16 +20,22 @@ namespace Tests
 			return screen;
 		}
 
-		/// <summary>Edits a cell as the user does: the cell becomes current, takes the value and is committed.</summary>
-		void Type(int row, string column, object value)
+		/// <summary>Types into a cell as the user does: the cell becomes current, is edited and committed.</summary>
+		void Type(int row, string column, string text)
 		{
 			DataGridView view = grid;
 			view.CurrentCell = view[column, row - 1];
-			if (view.BeginEdit(true) == false) return;
-			if (view.EditingControl != null)
-				view.EditingControl.Text = value.ToString();
-			else
-				((IDataGridViewEditingCell)view.CurrentCell).EditingCellFormattedValue = value;
+			view.BeginEdit(true);
+			view.EditingControl.Text = text;
+			view.EndEdit();
+		}
+
+		/// <summary>Clicks the IsDefault check box of a row, and commits it.</summary>
+		void Tick(int row)
+		{
+			DataGridView view = grid;
+			view.CurrentCell = view["IsDefault", row - 1];
+			typeof(DataGridView).GetMethod("OnCellContentClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(view, new object[] { new DataGridViewCellEventArgs(view.CurrentCell.ColumnIndex, row - 1) });
 			view.EndEdit();
 		}
 
@@ -96,11 +102,11 @@ namespace Tests
 		{
 			Open("S01", "华东电机");
 
-			Type(2, "IsDefault", true);
+			Tick(2);
 			Assert.Null(grid[2, "IsDefault"]);
 
-			Type(1, "IsDefault", false);
-			Type(2, "IsDefault", true);
+			Tick(1);
+			Tick(2);
 			Assert.Equal(false, grid[1, "IsDefault"]);
 			Assert.Equal(true, grid[2, "IsDefault"]);
 		}
