@@ -96,6 +96,23 @@ namespace ZENLEREX.Win.Frm
 			}
 		}
 
+		/// <summary>
+		/// 生成对话框按钮，由窗体设计器设为可见
+		/// </summary>
+		protected static Button CreateButton(string Name, string Text)
+		{
+			return new Button { Name = Name, Text = Text, Visible = false };
+		}
+
+		/// <summary>
+		/// 对话框按钮放在录入控件下面的右侧
+		/// </summary>
+		protected void PlaceButtons(Button First, Button Second)
+		{
+			First.Location = new Point(ClientSize.Width - 180, InputBottom + 12);
+			Second.Location = new Point(ClientSize.Width - 90, InputBottom + 12);
+		}
+
 		public Control FindControl(string Name)
 		{
 			return ZENLEREX.Win.Common.CommonFunction.FindControl(this, Name);
@@ -121,8 +138,7 @@ namespace ZENLEREX.Win.Frm
 
 		public void PrintViewOperation(string StylesCode, Control PrintControl)
 		{
-			printGrid = (DataGridView)PrintControl;
-			printDocument.DocumentName = StylesCode;
+			SetPrintGrid(StylesCode, PrintControl);
 			using (PrintPreviewDialog dialog = new PrintPreviewDialog())
 			{
 				dialog.Document = printDocument;
@@ -132,10 +148,15 @@ namespace ZENLEREX.Win.Frm
 
 		public void PrintOperation(string StylesCode, Control PrintControl)
 		{
-			printGrid = (DataGridView)PrintControl;
-			printDocument.DocumentName = StylesCode;
+			SetPrintGrid(StylesCode, PrintControl);
 			printDocument.PrintController = new StandardPrintController();
 			printDocument.Print();
+		}
+
+		private void SetPrintGrid(string StylesCode, Control PrintControl)
+		{
+			printGrid = (DataGridView)PrintControl;
+			printDocument.DocumentName = StylesCode;
 		}
 
 		/// <summary>

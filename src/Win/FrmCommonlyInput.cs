@@ -8,17 +8,11 @@ namespace ZENLEREX.Win.Frm
 	/// </summary>
 	public class FrmCommonlyInput : FrmBaseInput
 	{
-		public Button SaveButton = new Button();
-		public Button CancelOperationButton = new Button();
+		public Button SaveButton = CreateButton("SaveButton", "保存");
+		public Button CancelOperationButton = CreateButton("CancelOperationButton", "取消");
 
 		public FrmCommonlyInput()
 		{
-			SaveButton.Name = "SaveButton";
-			SaveButton.Text = "保存";
-			SaveButton.Visible = false;
-			CancelOperationButton.Name = "CancelOperationButton";
-			CancelOperationButton.Text = "取消";
-			CancelOperationButton.Visible = false;
 			ClientSize = new System.Drawing.Size(480, 200);
 			FormBorderStyle = FormBorderStyle.FixedDialog;
 			StartPosition = FormStartPosition.CenterParent;
@@ -53,8 +47,7 @@ namespace ZENLEREX.Win.Frm
 		protected override void OnLoad(System.EventArgs e)
 		{
 			CommonlyInputInitialize(InputControlsStylesCode, 0);
-			SaveButton.Location = new System.Drawing.Point(ClientSize.Width - 180, InputBottom + 12);
-			CancelOperationButton.Location = new System.Drawing.Point(ClientSize.Width - 90, InputBottom + 12);
+			PlaceButtons(SaveButton, CancelOperationButton);
 			ClientSize = new System.Drawing.Size(ClientSize.Width, InputBottom + 50);
 			base.OnLoad(e);
 			SaveButton.Enabled = IsAllowOperation && OperationState != 2;

@@ -8,17 +8,11 @@ namespace ZENLEREX.Win.Frm
 	/// </summary>
 	public class FrmQueryConditionInput : FrmBaseInput
 	{
-		public Button OkButton = new Button();
-		public Button DefaultButton = new Button();
+		public Button OkButton = CreateButton("OkButton", "确定");
+		public Button DefaultButton = CreateButton("DefaultButton", "默认");
 
 		public FrmQueryConditionInput()
 		{
-			OkButton.Name = "OkButton";
-			OkButton.Text = "确定";
-			OkButton.Visible = false;
-			DefaultButton.Name = "DefaultButton";
-			DefaultButton.Text = "默认";
-			DefaultButton.Visible = false;
 			FormBorderStyle = FormBorderStyle.FixedDialog;
 			StartPosition = FormStartPosition.CenterParent;
 			Text = "查询条件";
@@ -37,8 +31,7 @@ namespace ZENLEREX.Win.Frm
 		protected override void OnLoad(System.EventArgs e)
 		{
 			CommonlyInputInitialize(InputControlsStylesCode, 0);
-			OkButton.Location = new System.Drawing.Point(ClientSize.Width - 180, InputBottom + 12);
-			DefaultButton.Location = new System.Drawing.Point(ClientSize.Width - 90, InputBottom + 12);
+			PlaceButtons(OkButton, DefaultButton);
 			base.OnLoad(e);
 		}
 
