@@ -26,6 +26,15 @@ namespace Tests
 		}
 
 		[Fact]
+		public void StartTellsAnUnknownUserAndEnds()
+		{
+			typeof(Program).GetMethod("Main", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { new[] { "nobody" } });
+
+			Assert.Equal(new[] { "用户“nobody”不存在！" }, Messages);
+			Assert.Empty(Application.OpenForms);
+		}
+
+		[Fact]
 		public void StartAsksTheConditionAndListsTheMatchingSuppliers()
 		{
 			Gy_SupplierList list = Start("S01");

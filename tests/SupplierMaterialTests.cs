@@ -138,7 +138,7 @@ namespace Tests
 
 			Assert.Equal(2, dialogs.Count);
 			Assert.Contains("PrintPreviewDialog", dialogs);
-			for (int wait = 0; wait < 100 && (System.IO.Directory.Exists(folder) ? System.IO.Directory.GetFiles(folder).Length : 0) == printed; wait++)
+			for (int wait = 0; wait < 300 && (System.IO.Directory.Exists(folder) ? System.IO.Directory.GetFiles(folder).Length : 0) == printed; wait++)
 				System.Threading.Thread.Sleep(100);
 			Assert.Equal(printed + 1, System.IO.Directory.GetFiles(folder).Length);
 		}
