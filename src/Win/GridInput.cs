@@ -44,6 +44,7 @@ namespace ZENLEREX.Win.UserControl
 			{
 				int row = editedRow;
 				if (row < 0 || CurrentCell != null && CurrentCell.RowIndex == row || RowEditChange == null) return;
+				//事件处理中移动光标或写入单元格时不再引发
 				editedRow = -1;
 				RowChangeEventArgs args = new RowChangeEventArgs(row + 1);
 				RowEditChange(this, args);
