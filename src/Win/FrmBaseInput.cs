@@ -169,7 +169,6 @@ namespace ZENLEREX.Win.Frm
 			PrintLine(e, y, null);
 			for (y += height; printRow < printGrid.Rows.Count && y + height <= e.MarginBounds.Bottom; printRow++)
 			{
-				if (printGrid.Rows[printRow].IsNewRow) continue;
 				PrintLine(e, y, printGrid.Rows[printRow]);
 				y += height;
 			}
