@@ -216,6 +216,7 @@ namespace ZENLEREX.Client.Cg
 			Dialog.QueryData = this.QueryReturnTable;
 			Dialog.OperationState = 0;	
 			Dialog.ShowDialog();
+			Dialog.Dispose();
 		}
 
 		/// <summary>
@@ -239,6 +240,7 @@ namespace ZENLEREX.Client.Cg
 			Dialog.OperationState = OperationState;	
 			Dialog.QueryData = this.QueryReturnTable;
 			Dialog.ShowDialog();
+			Dialog.Dispose();
 		}
 
 		private void DeleteButtonOperation()
@@ -252,6 +254,7 @@ namespace ZENLEREX.Client.Cg
 			{
 				Gy_SupplierQC Dialog = new Gy_SupplierQC();
 				Dialog.ShowDialog();
+				Dialog.Dispose();
 				if ( Dialog.QueryCondition != null )
 				{
 					this.QueryCondition = Dialog.QueryCondition;
@@ -295,6 +298,7 @@ namespace ZENLEREX.Client.Cg
 			dialog.QueryConditionNameText = SupplierName;
 
 			dialog.ShowDialog();
+			dialog.Dispose();
 
 		}
 
