@@ -19,7 +19,7 @@ namespace ZENLEREX.Client.Cg
 		private System.Windows.Forms.ToolBarButton BrowseButton;
 		private System.Windows.Forms.ToolBarButton QueryButton;
 		private System.Windows.Forms.ToolBarButton toolBarButton1;
-		private System.Windows.Forms.ToolBarButton CounButton;
+		private System.Windows.Forms.ToolBarButton MaterialButton;
 		/// <summary>
 		/// 必需的设计器变量。
 		/// </summary>
@@ -67,7 +67,7 @@ namespace ZENLEREX.Client.Cg
 			this.ExitButton = new System.Windows.Forms.ToolBarButton();
 			this.BrowseButton = new System.Windows.Forms.ToolBarButton();
 			this.QueryButton = new System.Windows.Forms.ToolBarButton();
-			this.CounButton = new System.Windows.Forms.ToolBarButton();
+			this.MaterialButton = new System.Windows.Forms.ToolBarButton();
 			this.toolBarButton1 = new System.Windows.Forms.ToolBarButton();
 			((System.ComponentModel.ISupportInitialize)(this.BrowseRowQueryCondition)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.gridQuery1)).BeginInit();
@@ -87,7 +87,7 @@ namespace ZENLEREX.Client.Cg
 																							this.UpdateButton,
 																							this.DelButton,
 																							this.toolBarButton5,
-																							this.CounButton,
+																							this.MaterialButton,
 																							this.toolBarButton1,
 																							this.QueryButton,
 																							this.RefreshButton,
@@ -178,12 +178,12 @@ namespace ZENLEREX.Client.Cg
 			this.QueryButton.Text = "查询";
 			this.QueryButton.ToolTipText = "查询(Ctrl+F)";
 			// 
-			// CounButton
+			// MaterialButton
 			// 
-			this.CounButton.ImageIndex = 15;
-			this.CounButton.Tag = "CounButton";
-			this.CounButton.Text = "物料";
-			this.CounButton.ToolTipText = "供应商物料对应表";
+			this.MaterialButton.ImageIndex = 15;
+			this.MaterialButton.Tag = "MaterialButton";
+			this.MaterialButton.Text = "物料";
+			this.MaterialButton.ToolTipText = "供应商物料对应表";
 			// 
 			// toolBarButton1
 			// 
@@ -277,7 +277,7 @@ namespace ZENLEREX.Client.Cg
 			}
 		}
 
-		private void CounButtonOperation()
+		private void MaterialButtonOperation()
 		{
 			string SupplierCode = "";
 			string SupplierName = "";
@@ -391,9 +391,9 @@ namespace ZENLEREX.Client.Cg
 				}
 				
 					/// 物料按钮事件
-				case "CounButton":
+				case "MaterialButton":
 				{
-					this.CounButtonOperation();
+					this.MaterialButtonOperation();
 					break;
 				}
 					///查询按钮事件

@@ -226,7 +226,7 @@ namespace Tests
 				Assert.Equal("M02", grid[1, "MaterialCode"]);
 			});
 
-			Click(list.toolBarBase, "CounButton");
+			Click(list.toolBarBase, "MaterialButton");
 
 			Assert.Equal("S02", code);
 			Assert.Equal("南方钢材", name);
