@@ -76,7 +76,7 @@ namespace ZENLEREX.Client.Cg
 			// 
 			this.gridQuery1.Name = "gridQuery1";
 			this.gridQuery1.Rows.Count = 2;
-			this.gridQuery1.DoubleClick += new System.EventHandler(this.gridBaseSetQuery_DoubleClick);
+			this.gridQuery1.DoubleClick += new System.EventHandler(this.gridQuery1_DoubleClick);
 			// 
 			// toolBarBase
 			// 
@@ -96,7 +96,7 @@ namespace ZENLEREX.Client.Cg
 																							this.ExitButton});
 			this.toolBarBase.Name = "toolBarBase";
 			this.toolBarBase.Size = new System.Drawing.Size(1152, 43);
-			this.toolBarBase.ButtonClick += new System.Windows.Forms.ToolBarButtonClickEventHandler(this.BaseSettoolBar_ButtonClick);
+			this.toolBarBase.ButtonClick += new System.Windows.Forms.ToolBarButtonClickEventHandler(this.toolBarBase_ButtonClick);
 			// 
 			// imageListBase
 			// 
@@ -326,7 +326,7 @@ namespace ZENLEREX.Client.Cg
 		/// <summary>
 		/// 双击事件
 		/// </summary>
-		private void gridBaseSetQuery_DoubleClick(object sender, System.EventArgs e)
+		private void gridQuery1_DoubleClick(object sender, System.EventArgs e)
 		{
 			this.BrowseRowOperation(2,false);
 		}
@@ -334,7 +334,7 @@ namespace ZENLEREX.Client.Cg
 		/// <summary>
 		/// 系统工具栏单击事件
 		/// </summary>
-		private void BaseSettoolBar_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
+		private void toolBarBase_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
 		{
 			if ( e.Button.Tag == null )
 			{
