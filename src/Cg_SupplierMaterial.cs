@@ -449,15 +449,15 @@ namespace ZENLEREX.Client.Cg
         private void PrintViewButtonOperation()
         {
             // Printing works on the control found by the name "gridInputAddRow".
-            System.Windows.Forms.Control contolPrint = ZENLEREX.Win.Common.CommonFunction.FindControl(this, "gridInputAddRow");
-            base.PrintViewOperation(InputControlsStylesCode, contolPrint);
+            System.Windows.Forms.Control controlPrint = ZENLEREX.Win.Common.CommonFunction.FindControl(this, "gridInputAddRow");
+            base.PrintViewOperation(InputControlsStylesCode, controlPrint);
         }
         #endregion
         #region 打印
         private void PrintButtonOperation()
         {
-            System.Windows.Forms.Control contolPrint = ZENLEREX.Win.Common.CommonFunction.FindControl(this, "gridInputAddRow");
-            base.PrintOperation(InputControlsStylesCode, contolPrint);
+            System.Windows.Forms.Control controlPrint = ZENLEREX.Win.Common.CommonFunction.FindControl(this, "gridInputAddRow");
+            base.PrintOperation(InputControlsStylesCode, controlPrint);
         }
         #endregion
 
