@@ -396,7 +396,7 @@ namespace ZENLEREX.Client.Cg
             dataRow["Value"] = QueryConditionCodeText;
             dataTable.Rows.Add(dataRow);
             dataSet.Tables.Add(dataTable);
-            System.Data.DataSet dataSetT = new System.Data.DataSet();
+            System.Data.DataSet dataSetT;
             if (ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(dataSet, out dataSetT))
                 this.gridInputAddRow.GridDataSource = dataSetT.Tables["BaseSetDataTable"];
             else
@@ -504,7 +504,7 @@ namespace ZENLEREX.Client.Cg
                 ZENLEREX.Win.Common.AccessDataSet sqlDataSet = new ZENLEREX.Win.Common.AccessDataSet();
                 System.Data.DataSet dataSet = sqlDataSet.CreatInDataSet(ServerInsertOperationObjectCode);
                 dataSet.Tables.Add(this.gridInputAddRow.GetGridRowData(CurrentRow));
-                System.Data.DataSet dataSetT = new System.Data.DataSet();
+                System.Data.DataSet dataSetT;
                 if (ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(dataSet, out dataSetT))
                 {
                     this.gridInputAddRow[CurrentRow, OperationColumnID] = dataSetT.Tables["CurrentID"].Rows[0]["Value"].ToString();
@@ -526,7 +526,7 @@ namespace ZENLEREX.Client.Cg
                 ZENLEREX.Win.Common.AccessDataSet sqlDataSet = new ZENLEREX.Win.Common.AccessDataSet();
                 System.Data.DataSet dataSet = sqlDataSet.CreatInDataSet(ServerUpdateOperationObjectCode);
                 dataSet.Tables.Add(this.gridInputAddRow.GetGridRowData(CurrentRow));
-                System.Data.DataSet dataSetT = new System.Data.DataSet();
+                System.Data.DataSet dataSetT;
                 if (ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(dataSet, out dataSetT))
                     return true;
                 else
@@ -569,7 +569,7 @@ namespace ZENLEREX.Client.Cg
                 dataRow["Value"] = this.gridInputAddRow[this.gridInputAddRow.Row, OperationColumnID];
                 dataTable.Rows.Add(dataRow);
                 dataSet.Tables.Add(dataTable);
-                System.Data.DataSet dataSetT = new System.Data.DataSet();
+                System.Data.DataSet dataSetT;
                 if (ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(dataSet, out dataSetT))
                     this.gridInputAddRow.DelRow(this.gridInputAddRow.Row);
                 else
@@ -585,14 +585,12 @@ namespace ZENLEREX.Client.Cg
         /// </summary>
         private bool ThisBillDataValidity(int CurrentRow)
         {
-            bool blResult = true;
-            int FixedRow = this.gridInputAddRow.Rows.Fixed;
             int count = 0;
             // The value is compared as trimmed text "True", so a null cell or any other text
             // counts as not default.
             if (this.gridInputAddRow[CurrentRow, "IsDefault"] != null && this.gridInputAddRow[CurrentRow, "IsDefault"].ToString().Trim() == "True")
                 return true;
-            for (int index = FixedRow; index < this.gridInputAddRow.Rows.Count; index++)
+            for (int index = this.gridInputAddRow.Rows.Fixed; index < this.gridInputAddRow.Rows.Count; index++)
             {
                 if (this.gridInputAddRow[index, "IsDefault"] != null && this.gridInputAddRow[index, "IsDefault"].ToString().Trim() == "True")
                     count++;
@@ -600,7 +598,7 @@ namespace ZENLEREX.Client.Cg
             if (count > 0)
                 return false;
             else
-                return blResult;
+                return true;
         }
 
         #endregion

@@ -82,7 +82,7 @@ namespace ZENLEREX.Client.Cg
 
 			ZENLEREX.Win.Common.AccessDataSet AccessAdapter = new ZENLEREX.Win.Common.AccessDataSet();
 			System.Data.DataSet RequestDataSet = null;
-			System.Data.DataSet OutDataSet = null;
+			System.Data.DataSet OutDataSet;
 
 			//插入操作
 			if ( this.OperationState == 0 )
